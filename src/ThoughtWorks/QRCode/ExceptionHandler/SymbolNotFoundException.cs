@@ -1,0 +1,32 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace ThoughtWorks.QRCode.ExceptionHandler
+{
+	[Serializable]
+	[ComVisible(true)]
+	public class SymbolNotFoundException : ArgumentException
+	{
+		/// <summary>
+		/// Message returns exactly the string given to the constructor, null included, instead of
+		/// the ArgumentException default.
+		/// </summary>
+		[ComVisible(true)]
+		public override string Message
+		{
+			[ComVisible(true)]
+			get
+			{
+				string message = this.message;
+				return message;
+			}
+		}
+
+		public SymbolNotFoundException(string message)
+		{
+			this.message = null;
+			this.message = message;
+		}
+		internal string message;
+	}
+}
