@@ -37,6 +37,12 @@ intptr_t SendMessage(intptr_t hwnd, int msg, intptr_t wparam, intptr_t lparam)
     return result && !exc ? *(intptr_t *)mono_object_unbox(result) : 0;
 }
 
+/* Mono 在句柄为 0 时绘制到 X 的根窗口，即桌面 */
+intptr_t GetDesktopWindow(void)
+{
+    return 0;
+}
+
 /* 鼠标捕获由 Mono 自己管理，这里只报告成功 */
 int ReleaseCapture(void)
 {
