@@ -20,9 +20,7 @@ namespace HXVideoPlayer.Tests
 
         public static T Field<T>(object target, string name)
         {
-            Type type = target as Type ?? target.GetType();
-            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
-                .GetValue(target is Type ? null : target);
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         public static void SetField(Type type, string name, object value)
