@@ -4,16 +4,7 @@
  * 本程序只用 BitBlt 把桌面（屏幕）复制到位图：这里通过 Mono 的嵌入 API 调用
  * System.Drawing.Graphics.FromHdc(hdcDest).CopyFromScreen(...)，由它从 X 服务器读取屏幕内容。
  */
-typedef struct _MonoImage MonoImage;
-typedef struct _MonoClass MonoClass;
-typedef struct _MonoMethod MonoMethod;
-typedef struct _MonoObject MonoObject;
-
-/* 由 mono-sgen 导出 */
-extern MonoImage *mono_image_loaded(const char *name);
-extern MonoClass *mono_class_from_name(MonoImage *image, const char *name_space, const char *name);
-extern MonoMethod *mono_class_get_method_from_name(MonoClass *klass, const char *name, int param_count);
-extern MonoObject *mono_runtime_invoke(MonoMethod *method, void *obj, void **params, MonoObject **exc);
+#include "mono_embed.h"
 
 int BitBlt(void *hdcDest, int xDest, int yDest, int width, int height, void *hdcSrc, int xSrc, int ySrc, int rop)
 {

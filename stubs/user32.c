@@ -6,17 +6,7 @@
  */
 #include <stdint.h>
 
-typedef struct _MonoImage MonoImage;
-typedef struct _MonoClass MonoClass;
-typedef struct _MonoMethod MonoMethod;
-typedef struct _MonoObject MonoObject;
-
-/* 由 mono-sgen 导出 */
-extern MonoImage *mono_image_loaded(const char *name);
-extern MonoClass *mono_class_from_name(MonoImage *image, const char *name_space, const char *name);
-extern MonoMethod *mono_class_get_method_from_name(MonoClass *klass, const char *name, int param_count);
-extern MonoObject *mono_runtime_invoke(MonoMethod *method, void *obj, void **params, MonoObject **exc);
-extern void *mono_object_unbox(MonoObject *obj);
+#include "mono_embed.h"
 
 static MonoMethod *send_message;
 
