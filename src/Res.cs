@@ -267,6 +267,7 @@ namespace HXVideoPlayer
 				{
 					graphics.DrawImage(srcImage, new Rectangle(0, 0, width, height), 0, 0, width, height, GraphicsUnit.Pixel, imageAttributes);
 				}
+				imageAttributes.Dispose();
 				result = bitmap;
 			}
 			else
@@ -674,15 +675,15 @@ namespace HXVideoPlayer
 					},
 					new float[]
 					{
-						0f,
-						0f,
-						0f,
+						1f,
+						1f,
+						1f,
 						0f,
 						1f
 					}
 				};
-				// The matrix scales each colour channel by -1 and leaves alpha as it is. The
-				// result is a new bitmap owned by the caller.
+				// The matrix scales each colour channel by -1 and adds 1, so a channel c becomes
+				// 255 - c, and leaves alpha as it is. The result is a new bitmap owned by the caller.
 				ColorMatrix colorMatrix = new ColorMatrix(newColorMatrix);
 				ImageAttributes imageAttributes = new ImageAttributes();
 				imageAttributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
@@ -693,6 +694,7 @@ namespace HXVideoPlayer
 				{
 					graphics.DrawImage(srcImage, new Rectangle(0, 0, width, height), 0, 0, width, height, GraphicsUnit.Pixel, imageAttributes);
 				}
+				imageAttributes.Dispose();
 				result = bitmap;
 			}
 			else
@@ -715,6 +717,7 @@ namespace HXVideoPlayer
 				// copied into an independent bitmap before the stream is closed. Any failure
 				// returns null.
 				Bitmap result2 = Res.CloneImage(bitmap);
+				bitmap.Dispose();
 				memoryStream.Close();
 				result = result2;
 			}

@@ -56,6 +56,7 @@ namespace HXVideoPlayer.Tests
             Color inverse = Res.GetInverseImage(OnePixel(0, 0, Color.FromArgb(255, 10, 20, 30))).GetPixel(0, 0);
             Assert.Equal(255, inverse.A);
             Assert.True(inverse.R > 200 && inverse.G > 200 && inverse.B > 200);
+            Assert.Equal(Color.FromArgb(255, 55, 155, 255), Res.GetInverseImage(OnePixel(0, 0, Color.FromArgb(255, 200, 100, 0))).GetPixel(0, 0));
         }
 
         [Fact]
