@@ -387,7 +387,7 @@ namespace HXVideoPlayer
                     try
                     {
                         RegistryKey root = Registry.ClassesRoot;
-                        RegistryKey browserKey = root.CreateSubKey("HTTP\\shell\\open\\command");
+                        RegistryKey browserKey = root.OpenSubKey("HTTP\\shell\\open\\command");
 
                         if (browserKey != null)
                         {
@@ -623,7 +623,14 @@ namespace HXVideoPlayer
                     graphic.DrawImage(qrcodeBitmap, new Rectangle(8, 8, 185, 185), new Rectangle(0, 0, qrcodeBitmap.Width, qrcodeBitmap.Height), GraphicsUnit.Pixel);
                 }
 
+                Image oldImage = this.picQRCodeImage.BackgroundImage;
                 this.picQRCodeImage.BackgroundImage = bitmap;
+
+                /* 释放被替换的旧二维码图片 */
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
             }
         }
 

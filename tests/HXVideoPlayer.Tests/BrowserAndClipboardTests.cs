@@ -20,27 +20,33 @@ namespace HXVideoPlayer.Tests
             File.WriteAllText(browser, "#!/bin/sh\necho \"$@\" > " + record + "\n");
             Process.Start("chmod", "+x " + browser).WaitForExit();
 
-            using (RegistryKey key = Registry.ClassesRoot.CreateSubKey("HTTP\\shell\\open\\command"))
+            const string command = "HTTP\\shell\\open\\command", path = "HKEY_CLASSES_ROOT\\" + command;
+            object old = Registry.GetValue(path, "", null);
             using (LogCapture log = new LogCapture())
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url + "?a=\"b\""))
             {
-                object old = key.GetValue("");
                 try
                 {
-                    key.SetValue("", "\"" + browser + "\" -- \"%1\"");
+                    // 没有注册默认浏览器：只读查找，不留下空键，也不记错误
+                    Registry.ClassesRoot.DeleteSubKeyTree(command, false);
+                    Raise(Field<Control>(form, "lblPlayerOpenInBrowser"), "OnClick");
+                    Assert.Null(Registry.ClassesRoot.OpenSubKey(command));
+                    Assert.Equal(string.Empty, log.Text);
+
+                    Registry.SetValue(path, "", "\"" + browser + "\" -- \"%1\"");
                     Raise(Field<Control>(form, "lblPlayerOpenInBrowser"), "OnClick");
                     Assert.True(WaitFor(() => File.Exists(record) && new FileInfo(record).Length > 0));
                     Assert.Equal(Url + "?a=%22b%22", File.ReadAllText(record).Trim());
                     Assert.Equal(string.Empty, log.Text);
 
                     // 没有引号的命令行无法解析：记录错误，再找 IE（这里没有）
-                    key.SetValue("", browser + " %1");
+                    Registry.SetValue(path, "", browser + " %1");
                     Raise(Field<Control>(form, "lblPlayerOpenInBrowser"), "OnClick");
                     Assert.Contains("ArgumentOutOfRangeException", log.Text);
                 }
                 finally
                 {
-                    if (old != null) key.SetValue("", old); else key.DeleteValue("", false);
+                    if (old != null) Registry.SetValue(path, "", old); else Registry.ClassesRoot.DeleteSubKeyTree(command, false);
                     Directory.Delete(dir, true);
                 }
             }
