@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -103,7 +104,7 @@ namespace HXVideoPlayer
                                 copy = new COPYDATASTRUCT();
                                 // 指定要传递的字符串的大小 包含字符串结束标记
                                 copy.dwData = (IntPtr)Marshal.SizeOf(copy);
-                                copy.cbData = data.Length + 1;
+                                copy.cbData = Encoding.Default.GetByteCount(data) + 1;
                                 copy.lpData = data;
                                 // SendMessage returns only after the receiver has handled
                                 // WM_COPYDATA, so the buffer can be freed right after the call.

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Xunit;
@@ -17,7 +18,7 @@ namespace HXVideoPlayer.Tests
         {
             COPYDATASTRUCT copy = new COPYDATASTRUCT();
             copy.dwData = (IntPtr)Marshal.SizeOf(copy);
-            copy.cbData = data.Length + 1;
+            copy.cbData = Encoding.Default.GetByteCount(data) + 1;
             copy.lpData = data;
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(copy));
             Marshal.StructureToPtr(copy, ptr, false);
