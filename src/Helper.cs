@@ -76,7 +76,14 @@ namespace HXVideoPlayer
             PointF[] pointfsArray = pointfs.ToArray();
             GraphicsPath graphicsPath = new GraphicsPath();
             graphicsPath.AddPolygon(pointfsArray);
+            Region oldRegion = control.Region;
             control.Region = new Region(graphicsPath);
+            graphicsPath.Dispose();
+            //释放被替换的旧区域
+            if (oldRegion != null)
+            {
+                oldRegion.Dispose();
+            }
         } 
  
         /// <summary>
