@@ -34,8 +34,7 @@ namespace HXVideoPlayer
 		{
 			// Bitmaps handed out by the library are disposed here, so callers must not keep using
 			// references obtained earlier.
-			bool flag = Res.ResourcesBitmaps.Count > 0;
-			if (flag)
+			if (Res.ResourcesBitmaps.Count > 0)
 			{
 				foreach (KeyValuePair<string, Bitmap> keyValuePair in Res.ResourcesBitmaps)
 				{
@@ -55,11 +54,9 @@ namespace HXVideoPlayer
 		public static void AddResourcesLibraryBitmap(string imageKey, Bitmap image)
 		{
 			// A null image or an empty key is ignored without error.
-			bool flag = image != null && !string.IsNullOrEmpty(imageKey);
-			if (flag)
+			if (image != null && !string.IsNullOrEmpty(imageKey))
 			{
-				bool flag2 = !Res.ResourcesBitmaps.ContainsKey(imageKey);
-				if (flag2)
+				if (!Res.ResourcesBitmaps.ContainsKey(imageKey))
 				{
 					Res.ResourcesBitmaps.Add(imageKey, image);
 				}
@@ -78,12 +75,10 @@ namespace HXVideoPlayer
 		}
 		public static Bitmap GetResourcesLibraryBitmap(string imageKey)
 		{
-			bool flag = !string.IsNullOrEmpty(imageKey);
-			if (flag)
+			if (!string.IsNullOrEmpty(imageKey))
 			{
 				Bitmap result = null;
-				bool flag2 = Res.ResourcesBitmaps.TryGetValue(imageKey, out result);
-				if (flag2)
+				if (Res.ResourcesBitmaps.TryGetValue(imageKey, out result))
 				{
 					return result;
 				}
@@ -96,20 +91,17 @@ namespace HXVideoPlayer
 		}
 		public static Bitmap GetBitmapResource(string resourceName, bool useCache)
 		{
-			bool flag = !string.IsNullOrEmpty(resourceName);
 			Bitmap result;
-			if (flag)
+			if (!string.IsNullOrEmpty(resourceName))
 			{
 				// Short names get the namespace prefix, so "Logo.png" and
 				// "HXVideoPlayer.Res.Logo.png" resolve to the same resource and the same cache
 				// entry.
-				bool flag2 = !resourceName.StartsWith("HXVideoPlayer.Res.");
-				if (flag2)
+				if (!resourceName.StartsWith("HXVideoPlayer.Res."))
 				{
 					resourceName = string.Format("HXVideoPlayer.Res.{0}", resourceName);
 				}
-				bool flag3 = useCache && Res.images.ContainsKey(resourceName);
-				if (flag3)
+				if (useCache && Res.images.ContainsKey(resourceName))
 				{
 					// Cached bitmaps are shared by every caller, so they must not be disposed by a
 					// caller.
@@ -123,8 +115,7 @@ namespace HXVideoPlayer
 						// An unknown name yields a null stream, so FromStream throws and the catch
 						// returns null. Uncached results belong to the caller.
 						Bitmap bitmap = Bitmap.FromStream(manifestResourceStream) as Bitmap;
-						bool flag4 = useCache;
-						if (flag4)
+						if (useCache)
 						{
 							Res.images[resourceName] = bitmap;
 						}
@@ -145,8 +136,7 @@ namespace HXVideoPlayer
 		public static void MakeTransparent(Image image)
 		{
 			Bitmap bitmap = image as Bitmap;
-			bool flag = bitmap != null;
-			if (flag)
+			if (bitmap != null)
 			{
 				// Only Bitmap instances are changed; any other Image is left as it is.
 				bitmap.MakeTransparent(Color.Fuchsia);
@@ -164,21 +154,18 @@ namespace HXVideoPlayer
 		{
 			// clearAlpha is clamped to 0..255. With 0 nothing is cleared; with the default of 255
 			// every pixel that is not fully opaque is cleared.
-			bool flag = clearAlpha < 0;
-			if (flag)
+			if (clearAlpha < 0)
 			{
 				clearAlpha = 0;
 			}
 			else
 			{
-				bool flag2 = clearAlpha > 255;
-				if (flag2)
+				if (clearAlpha > 255)
 				{
 					clearAlpha = 255;
 				}
 			}
-			bool flag3 = bitmap != null;
-			if (flag3)
+			if (bitmap != null)
 			{
 				for (int i = 0; i < bitmap.Height; i++)
 				{
@@ -188,15 +175,13 @@ namespace HXVideoPlayer
 						// Example with clearAlpha 128: alpha 100 becomes fully transparent, and
 						// alpha 200 is kept (or raised to 255 with its colour kept when fillAlpha
 						// is set).
-						bool flag4 = (int)pixel.A < clearAlpha;
-						if (flag4)
+						if ((int)pixel.A < clearAlpha)
 						{
 							bitmap.SetPixel(j, i, Color.Transparent);
 						}
 						else
 						{
-							bool flag5 = fillAlpha && pixel.A != 255;
-							if (flag5)
+							if (fillAlpha && pixel.A != 255)
 							{
 								bitmap.SetPixel(j, i, Color.FromArgb(255, pixel));
 							}
@@ -208,9 +193,8 @@ namespace HXVideoPlayer
 		public static Bitmap GetTranslucentImage(Bitmap srcImage, float opacity)
 		{
 			// An opacity outside 0..1 returns null instead of clamping.
-			bool flag = srcImage != null && opacity >= 0f && opacity <= 1f;
 			Bitmap result;
-			if (flag)
+			if (srcImage != null && opacity >= 0f && opacity <= 1f)
 			{
 				float[][] newColorMatrix = new float[][]
 				{
@@ -282,9 +266,8 @@ namespace HXVideoPlayer
 		}
 		public static GraphicsPath GetBitmapOpaqueGraphicsPath(Bitmap bitmap, int alpha)
 		{
-			bool flag = bitmap != null;
 			GraphicsPath result;
-			if (flag)
+			if (bitmap != null)
 			{
 				// alpha is clamped to 1..255, so a pixel with alpha 0 never joins the path.
 				alpha = Math.Min(255, Math.Max(1, alpha));
@@ -307,12 +290,10 @@ namespace HXVideoPlayer
 						int num2 = (i * width + j) * pixelFormatSize / 8;
 						// Other pixel formats add nothing, so the result is an empty path rather
 						// than null.
-						bool flag2 = pixelFormatSize == 32;
-						if (flag2)
+						if (pixelFormatSize == 32)
 						{
 							int num3 = (int)array[num2 + 3];
-							bool flag3 = num3 >= alpha;
-							if (flag3)
+							if (num3 >= alpha)
 							{
 								// Each pixel adds its own 1x1 rectangle, so the path size grows
 								// with the number of opaque pixels.
@@ -334,9 +315,8 @@ namespace HXVideoPlayer
 		{
 			// A null BitmapData or any format other than the two 32 bpp ones gives false without
 			// reading memory.
-			bool flag = bmpData == null || (bmpData.PixelFormat != PixelFormat.Format32bppArgb && bmpData.PixelFormat != PixelFormat.Format32bppRgb);
 			bool result;
-			if (flag)
+			if (bmpData == null || (bmpData.PixelFormat != PixelFormat.Format32bppArgb && bmpData.PixelFormat != PixelFormat.Format32bppRgb))
 			{
 				result = false;
 			}
@@ -355,8 +335,7 @@ namespace HXVideoPlayer
 						int num2 = (i * width + j) * 4;
 						int num3 = (int)array[num2 + 3];
 						// True on the first pixel whose fourth byte is non-zero.
-						bool flag2 = num3 != 0;
-						if (flag2)
+						if (num3 != 0)
 						{
 							return true;
 						}
@@ -370,9 +349,8 @@ namespace HXVideoPlayer
 		{
 			// Null or an unsupported format gives false here too, so this is not simply the
 			// negation of BitmapHasAlpha.
-			bool flag = bmpData == null || (bmpData.PixelFormat != PixelFormat.Format32bppArgb && bmpData.PixelFormat != PixelFormat.Format32bppRgb);
 			bool result;
-			if (flag)
+			if (bmpData == null || (bmpData.PixelFormat != PixelFormat.Format32bppArgb && bmpData.PixelFormat != PixelFormat.Format32bppRgb))
 			{
 				result = false;
 			}
@@ -391,8 +369,7 @@ namespace HXVideoPlayer
 						int num2 = (i * width + j) * 4;
 						int num3 = (int)array[num2 + 3];
 						// Only a bitmap whose fourth bytes are all zero counts as transparent.
-						bool flag2 = num3 != 0;
-						if (flag2)
+						if (num3 != 0)
 						{
 							result = false;
 							return result;
@@ -440,21 +417,18 @@ namespace HXVideoPlayer
 		}
 		public static List<Point> GetBitmapOpaquePoints(Bitmap bitmap, Rectangle rect)
 		{
-			bool flag = bitmap != null;
 			List<Point> result;
-			if (flag)
+			if (bitmap != null)
 			{
 				int width = bitmap.Width;
 				int height = bitmap.Height;
 				Rectangle rectangle = new Rectangle(0, 0, width, height);
 				// An empty rect, or one that misses the bitmap, means the whole bitmap. Otherwise
 				// only the overlap is scanned.
-				bool flag2 = !rect.IsEmpty;
-				if (flag2)
+				if (!rect.IsEmpty)
 				{
 					rect = Rectangle.Intersect(rectangle, rect);
-					bool isEmpty = rect.IsEmpty;
-					if (isEmpty)
+					if (rect.IsEmpty)
 					{
 						rect = rectangle;
 					}
@@ -479,12 +453,10 @@ namespace HXVideoPlayer
 						int num2 = (i * width + j) * pixelFormatSize / 8;
 						// Bitmaps that are not 32 bpp give an empty list; only a null bitmap gives
 						// null.
-						bool flag3 = pixelFormatSize == 32;
-						if (flag3)
+						if (pixelFormatSize == 32)
 						{
 							int num3 = (int)array[num2 + 3];
-							bool flag4 = num3 != 0;
-							if (flag4)
+							if (num3 != 0)
 							{
 								list.Add(new Point(j, i));
 							}
@@ -506,19 +478,16 @@ namespace HXVideoPlayer
 		}
 		public static bool HitTestBitmapOpaquePoint(Bitmap bitmap, Rectangle rect)
 		{
-			bool flag = bitmap != null;
 			bool result;
-			if (flag)
+			if (bitmap != null)
 			{
 				int width = bitmap.Width;
 				int height = bitmap.Height;
 				Rectangle rectangle = new Rectangle(0, 0, width, height);
-				bool flag2 = !rect.IsEmpty;
-				if (flag2)
+				if (!rect.IsEmpty)
 				{
 					rect = Rectangle.Intersect(rectangle, rect);
-					bool isEmpty = rect.IsEmpty;
-					if (isEmpty)
+					if (rect.IsEmpty)
 					{
 						rect = rectangle;
 					}
@@ -527,7 +496,7 @@ namespace HXVideoPlayer
 				{
 					rect = rectangle;
 				}
-				bool flag3 = false;
+				bool found = false;
 				BitmapData bitmapData = bitmap.LockBits(rectangle, ImageLockMode.ReadOnly, bitmap.PixelFormat);
 				nint scan = bitmapData.Scan0;
 				int num = Math.Abs(bitmapData.Stride) * height;
@@ -542,49 +511,43 @@ namespace HXVideoPlayer
 					int num2 = random.Next(rect.Y, rect.Bottom);
 					int num3 = random.Next(rect.X, rect.Right);
 					int num4 = (num2 * width + num3) * pixelFormatSize / 8;
-					bool flag4 = pixelFormatSize == 32;
-					if (flag4)
+					if (pixelFormatSize == 32)
 					{
 						int num5 = (int)array[num4 + 3];
-						bool flag5 = num5 != 0;
-						if (flag5)
+						if (num5 != 0)
 						{
-							flag3 = true;
+							found = true;
 							break;
 						}
 					}
 				}
 				// When no probe hits, a full scan runs, so the answer never depends on the random
 				// draws; only the running time does.
-				bool flag6 = !flag3;
-				if (flag6)
+				if (!found)
 				{
 					for (int j = rect.Y; j < rect.Bottom; j++)
 					{
 						for (int k = rect.X; k < rect.Right; k++)
 						{
 							int num6 = (j * width + k) * pixelFormatSize / 8;
-							bool flag7 = pixelFormatSize == 32;
-							if (flag7)
+							if (pixelFormatSize == 32)
 							{
 								int num7 = (int)array[num6 + 3];
-								bool flag8 = num7 != 0;
-								if (flag8)
+								if (num7 != 0)
 								{
-									flag3 = true;
+									found = true;
 									break;
 								}
 							}
 						}
-						bool flag9 = flag3;
-						if (flag9)
+						if (found)
 						{
 							break;
 						}
 					}
 				}
 				bitmap.UnlockBits(bitmapData);
-				result = flag3;
+				result = found;
 			}
 			else
 			{
@@ -594,8 +557,7 @@ namespace HXVideoPlayer
 		}
 		public static void ChangeBitmapColor(Bitmap bitmap, Color color)
 		{
-			bool flag = bitmap != null;
-			if (flag)
+			if (bitmap != null)
 			{
 				int width = bitmap.Width;
 				int height = bitmap.Height;
@@ -611,14 +573,12 @@ namespace HXVideoPlayer
 					for (int j = 0; j < width; j++)
 					{
 						int num2 = (i * width + j) * pixelFormatSize / 8;
-						bool flag2 = pixelFormatSize == 32;
-						if (flag2)
+						if (pixelFormatSize == 32)
 						{
 							// Only pixels with non-zero alpha are recoloured, and their alpha is
 							// kept, so antialiased edges keep their shape.
 							int num3 = (int)array[num2 + 3];
-							bool flag3 = num3 != 0;
-							if (flag3)
+							if (num3 != 0)
 							{
 								array[num2] = color.B;
 								array[num2 + 1] = color.G;
@@ -635,9 +595,8 @@ namespace HXVideoPlayer
 		}
 		public static Bitmap GetInverseImage(Bitmap srcImage)
 		{
-			bool flag = srcImage != null;
 			Bitmap result;
-			if (flag)
+			if (srcImage != null)
 			{
 				float[][] newColorMatrix = new float[][]
 				{
@@ -729,9 +688,8 @@ namespace HXVideoPlayer
 		}
 		public static Bitmap CloneImage(Bitmap srcImage)
 		{
-			bool flag = srcImage != null;
 			Bitmap result;
-			if (flag)
+			if (srcImage != null)
 			{
 				BitmapData srcBitmapData = srcImage.LockBits(new Rectangle(0, 0, srcImage.Width, srcImage.Height), ImageLockMode.ReadOnly, srcImage.PixelFormat);
 				Bitmap bitmap = Res.CloneImage(srcBitmapData);
@@ -739,8 +697,7 @@ namespace HXVideoPlayer
 				PixelFormat pixelFormat = srcImage.PixelFormat;
 				// A new indexed bitmap does not carry the source palette, so the entries are
 				// copied over.
-				bool flag2 = pixelFormat == PixelFormat.Format1bppIndexed || pixelFormat == PixelFormat.Format4bppIndexed || pixelFormat == PixelFormat.Format8bppIndexed || pixelFormat == PixelFormat.Indexed;
-				if (flag2)
+				if (pixelFormat == PixelFormat.Format1bppIndexed || pixelFormat == PixelFormat.Format4bppIndexed || pixelFormat == PixelFormat.Format8bppIndexed || pixelFormat == PixelFormat.Indexed)
 				{
 					ColorPalette palette = srcImage.Palette;
 					ColorPalette palette2 = bitmap.Palette;
@@ -763,9 +720,8 @@ namespace HXVideoPlayer
 		}
 		public static Bitmap CloneImage(BitmapData srcBitmapData)
 		{
-			bool flag = srcBitmapData != null;
 			Bitmap result;
-			if (flag)
+			if (srcBitmapData != null)
 			{
 				int width = srcBitmapData.Width;
 				int height = srcBitmapData.Height;
@@ -789,8 +745,7 @@ namespace HXVideoPlayer
 		}
 		public static Bitmap RotateBitmap(Bitmap srcImage, int rotateAngle)
 		{
-			bool flag = rotateAngle < 0;
-			if (flag)
+			if (rotateAngle < 0)
 			{
 				// Negative angles are moved into range first. Example: -90 becomes 270, and -360
 				// becomes 360, which the modulo then turns into 0.
@@ -839,18 +794,15 @@ namespace HXVideoPlayer
 		public static void DrawReversibleFrame(int x, int y, int width, int height, Color backColor)
 		{
 			// A frame 5 pixels wide or high or smaller draws nothing.
-			bool flag = width > 5 && height > 5;
-			if (flag)
+			if (width > 5 && height > 5)
 			{
 				// Even sizes are raised by one so that the dash pattern starts and ends on a dash
 				// at each corner. Example: a width of 6 draws as 7.
-				bool flag2 = width % 2 == 0;
-				if (flag2)
+				if (width % 2 == 0)
 				{
 					width++;
 				}
-				bool flag3 = height % 2 == 0;
-				if (flag3)
+				if (height % 2 == 0)
 				{
 					height++;
 				}
@@ -903,16 +855,13 @@ namespace HXVideoPlayer
 				foreach (FontFamily fontFamily in families)
 				{
 					string text = fontFamily.Name;
-					bool flag = !string.IsNullOrEmpty(text);
-					if (flag)
+					if (!string.IsNullOrEmpty(text))
 					{
 						// Families whose names start with an ASCII letter are left out. Names
 						// starting with a digit, a symbol or a non-Latin character are kept.
-						bool flag2 = text[0] < 'a' || text[0] > 'z';
-						if (flag2)
+						if (text[0] < 'a' || text[0] > 'z')
 						{
-							bool flag3 = text[0] < 'A' || text[0] > 'Z';
-							if (flag3)
+							if (text[0] < 'A' || text[0] > 'Z')
 							{
 								list.Add(text);
 							}
