@@ -275,10 +275,10 @@ namespace HXVideoPlayer
 				int height = bitmap.Height;
 				Rectangle bounds = new Rectangle(0, 0, width, height);
 				BitmapData bitmapData = bitmap.LockBits(bounds, ImageLockMode.ReadOnly, bitmap.PixelFormat);
-				nint scan = bitmapData.Scan0;
-				int num = Math.Abs(bitmapData.Stride) * height;
-				byte[] array = new byte[num];
-				Marshal.Copy(scan, array, 0, num);
+				IntPtr scan = bitmapData.Scan0;
+				int length = Math.Abs(bitmapData.Stride) * height;
+				byte[] bytes = new byte[length];
+				Marshal.Copy(scan, bytes, 0, length);
 				int pixelFormatSize = Image.GetPixelFormatSize(bitmapData.PixelFormat);
 				GraphicsPath graphicsPath = new GraphicsPath();
 				for (int i = 0; i < height; i++)
@@ -287,13 +287,13 @@ namespace HXVideoPlayer
 					{
 						// For 32 bpp every row is exactly width*4 bytes, so this offset matches
 						// Stride. The bytes are B,G,R,A, which puts alpha at +3.
-						int num2 = (i * width + j) * pixelFormatSize / 8;
+						int offset = (i * width + j) * pixelFormatSize / 8;
 						// Other pixel formats add nothing, so the result is an empty path rather
 						// than null.
 						if (pixelFormatSize == 32)
 						{
-							int num3 = (int)array[num2 + 3];
-							if (num3 >= alpha)
+							int pixelAlpha = bytes[offset + 3];
+							if (pixelAlpha >= alpha)
 							{
 								// Each pixel adds its own 1x1 rectangle, so the path size grows
 								// with the number of opaque pixels.
@@ -324,18 +324,18 @@ namespace HXVideoPlayer
 			{
 				int width = bmpData.Width;
 				int height = bmpData.Height;
-				nint scan = bmpData.Scan0;
-				int num = Math.Abs(bmpData.Stride) * height;
-				byte[] array = new byte[num];
-				Marshal.Copy(scan, array, 0, num);
+				IntPtr scan = bmpData.Scan0;
+				int length = Math.Abs(bmpData.Stride) * height;
+				byte[] bytes = new byte[length];
+				Marshal.Copy(scan, bytes, 0, length);
 				for (int i = 0; i < height; i++)
 				{
 					for (int j = 0; j < width; j++)
 					{
-						int num2 = (i * width + j) * 4;
-						int num3 = (int)array[num2 + 3];
+						int offset = (i * width + j) * 4;
+						int pixelAlpha = bytes[offset + 3];
 						// True on the first pixel whose fourth byte is non-zero.
-						if (num3 != 0)
+						if (pixelAlpha != 0)
 						{
 							return true;
 						}
@@ -358,18 +358,18 @@ namespace HXVideoPlayer
 			{
 				int width = bmpData.Width;
 				int height = bmpData.Height;
-				nint scan = bmpData.Scan0;
-				int num = Math.Abs(bmpData.Stride) * height;
-				byte[] array = new byte[num];
-				Marshal.Copy(scan, array, 0, num);
+				IntPtr scan = bmpData.Scan0;
+				int length = Math.Abs(bmpData.Stride) * height;
+				byte[] bytes = new byte[length];
+				Marshal.Copy(scan, bytes, 0, length);
 				for (int i = 0; i < height; i++)
 				{
 					for (int j = 0; j < width; j++)
 					{
-						int num2 = (i * width + j) * 4;
-						int num3 = (int)array[num2 + 3];
+						int offset = (i * width + j) * 4;
+						int pixelAlpha = bytes[offset + 3];
 						// Only a bitmap whose fourth bytes are all zero counts as transparent.
-						if (num3 != 0)
+						if (pixelAlpha != 0)
 						{
 							result = false;
 							return result;
@@ -387,32 +387,27 @@ namespace HXVideoPlayer
 		/// </summary>
 		public static void CopyBitmapData(BitmapData sourceData, BitmapData targetData)
 		{
-			int num = 0;
-			int num2 = 0;
+			int sourceOffset = 0;
+			int targetOffset = 0;
 			for (int i = 0; i < targetData.Height; i++)
 			{
-				nint destination;
-				nint source;
+				IntPtr source;
+				IntPtr target;
 				// The pointer arithmetic uses 32-bit values in a 32-bit process and 64-bit values
 				// otherwise.
 				if (IntPtr.Size == 4)
 				{
-					// The local named destination points into sourceData, and source points into
-					// targetData.
-					IntPtr scan0 = sourceData.Scan0;
-					destination = new IntPtr(scan0.ToInt32() + num);
-					IntPtr scan2 = targetData.Scan0;
-					source = new IntPtr(scan2.ToInt32() + num2);
+					source = new IntPtr(sourceData.Scan0.ToInt32() + sourceOffset);
+					target = new IntPtr(targetData.Scan0.ToInt32() + targetOffset);
 				}
 				else
 				{
-					IntPtr scan3 = sourceData.Scan0;
-					destination = new IntPtr(scan3.ToInt64() + (long)num);
-					source = new IntPtr(targetData.Scan0.ToInt64() + (long)num2);
+					source = new IntPtr(sourceData.Scan0.ToInt64() + sourceOffset);
+					target = new IntPtr(targetData.Scan0.ToInt64() + targetOffset);
 				}
-				Win32.CopyMemory(source, destination, Math.Abs(targetData.Stride));
-				num += sourceData.Stride;
-				num2 += targetData.Stride;
+				Win32.CopyMemory(target, source, Math.Abs(targetData.Stride));
+				sourceOffset += sourceData.Stride;
+				targetOffset += targetData.Stride;
 			}
 		}
 		public static List<Point> GetBitmapOpaquePoints(Bitmap bitmap, Rectangle rect)
@@ -440,23 +435,23 @@ namespace HXVideoPlayer
 				// The whole bitmap is locked even when only part is scanned, so offsets stay
 				// relative to the full image and the points are in bitmap coordinates.
 				BitmapData bitmapData = bitmap.LockBits(rectangle, ImageLockMode.ReadOnly, bitmap.PixelFormat);
-				nint scan = bitmapData.Scan0;
-				int num = Math.Abs(bitmapData.Stride) * height;
-				byte[] array = new byte[num];
-				Marshal.Copy(scan, array, 0, num);
+				IntPtr scan = bitmapData.Scan0;
+				int length = Math.Abs(bitmapData.Stride) * height;
+				byte[] bytes = new byte[length];
+				Marshal.Copy(scan, bytes, 0, length);
 				int pixelFormatSize = Image.GetPixelFormatSize(bitmapData.PixelFormat);
 				List<Point> list = new List<Point>();
 				for (int i = rect.Y; i < rect.Bottom; i++)
 				{
 					for (int j = rect.X; j < rect.Right; j++)
 					{
-						int num2 = (i * width + j) * pixelFormatSize / 8;
+						int offset = (i * width + j) * pixelFormatSize / 8;
 						// Bitmaps that are not 32 bpp give an empty list; only a null bitmap gives
 						// null.
 						if (pixelFormatSize == 32)
 						{
-							int num3 = (int)array[num2 + 3];
-							if (num3 != 0)
+							int pixelAlpha = bytes[offset + 3];
+							if (pixelAlpha != 0)
 							{
 								list.Add(new Point(j, i));
 							}
@@ -498,23 +493,23 @@ namespace HXVideoPlayer
 				}
 				bool found = false;
 				BitmapData bitmapData = bitmap.LockBits(rectangle, ImageLockMode.ReadOnly, bitmap.PixelFormat);
-				nint scan = bitmapData.Scan0;
-				int num = Math.Abs(bitmapData.Stride) * height;
-				byte[] array = new byte[num];
-				Marshal.Copy(scan, array, 0, num);
+				IntPtr scan = bitmapData.Scan0;
+				int length = Math.Abs(bitmapData.Stride) * height;
+				byte[] bytes = new byte[length];
+				Marshal.Copy(scan, bytes, 0, length);
 				int pixelFormatSize = Image.GetPixelFormatSize(bitmapData.PixelFormat);
 				Random random = new Random();
 				// Five random probes can find a hit quickly in a mostly opaque area. Random.Next
 				// excludes its upper bound, so the probes stay inside rect.
 				for (int i = 0; i < 5; i++)
 				{
-					int num2 = random.Next(rect.Y, rect.Bottom);
-					int num3 = random.Next(rect.X, rect.Right);
-					int num4 = (num2 * width + num3) * pixelFormatSize / 8;
+					int y = random.Next(rect.Y, rect.Bottom);
+					int x = random.Next(rect.X, rect.Right);
+					int offset = (y * width + x) * pixelFormatSize / 8;
 					if (pixelFormatSize == 32)
 					{
-						int num5 = (int)array[num4 + 3];
-						if (num5 != 0)
+						int pixelAlpha = bytes[offset + 3];
+						if (pixelAlpha != 0)
 						{
 							found = true;
 							break;
@@ -529,11 +524,11 @@ namespace HXVideoPlayer
 					{
 						for (int k = rect.X; k < rect.Right; k++)
 						{
-							int num6 = (j * width + k) * pixelFormatSize / 8;
+							int offset = (j * width + k) * pixelFormatSize / 8;
 							if (pixelFormatSize == 32)
 							{
-								int num7 = (int)array[num6 + 3];
-								if (num7 != 0)
+								int pixelAlpha = bytes[offset + 3];
+								if (pixelAlpha != 0)
 								{
 									found = true;
 									break;
@@ -563,33 +558,33 @@ namespace HXVideoPlayer
 				int height = bitmap.Height;
 				Rectangle bounds = new Rectangle(0, 0, width, height);
 				BitmapData bitmapData = bitmap.LockBits(bounds, ImageLockMode.ReadWrite, bitmap.PixelFormat);
-				nint scan = bitmapData.Scan0;
-				int num = Math.Abs(bitmapData.Stride) * height;
-				byte[] array = new byte[num];
-				Marshal.Copy(scan, array, 0, num);
+				IntPtr scan = bitmapData.Scan0;
+				int length = Math.Abs(bitmapData.Stride) * height;
+				byte[] bytes = new byte[length];
+				Marshal.Copy(scan, bytes, 0, length);
 				int pixelFormatSize = Image.GetPixelFormatSize(bitmapData.PixelFormat);
 				for (int i = 0; i < height; i++)
 				{
 					for (int j = 0; j < width; j++)
 					{
-						int num2 = (i * width + j) * pixelFormatSize / 8;
+						int offset = (i * width + j) * pixelFormatSize / 8;
 						if (pixelFormatSize == 32)
 						{
 							// Only pixels with non-zero alpha are recoloured, and their alpha is
 							// kept, so antialiased edges keep their shape.
-							int num3 = (int)array[num2 + 3];
-							if (num3 != 0)
+							int pixelAlpha = bytes[offset + 3];
+							if (pixelAlpha != 0)
 							{
-								array[num2] = color.B;
-								array[num2 + 1] = color.G;
-								array[num2 + 2] = color.R;
+								bytes[offset] = color.B;
+								bytes[offset + 1] = color.G;
+								bytes[offset + 2] = color.R;
 							}
 						}
 					}
 				}
 				// The edited buffer must be written back before UnlockBits, or the changes are
 				// lost.
-				Marshal.Copy(array, 0, scan, num);
+				Marshal.Copy(bytes, 0, scan, length);
 				bitmap.UnlockBits(bitmapData);
 			}
 		}
@@ -701,8 +696,8 @@ namespace HXVideoPlayer
 				{
 					ColorPalette palette = srcImage.Palette;
 					ColorPalette palette2 = bitmap.Palette;
-					int num = palette.Entries.Length;
-					for (int i = 0; i < num; i++)
+					int count = palette.Entries.Length;
+					for (int i = 0; i < count; i++)
 					{
 						palette2.Entries[i] = palette.Entries[i];
 					}
@@ -727,13 +722,13 @@ namespace HXVideoPlayer
 				int height = srcBitmapData.Height;
 				Bitmap bitmap = new Bitmap(width, height, srcBitmapData.PixelFormat);
 				BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadWrite, bitmap.PixelFormat);
-				nint scan = srcBitmapData.Scan0;
+				IntPtr scan = srcBitmapData.Scan0;
 				// Both bitmaps have the same width and format, so they share a Stride and one
 				// block copy covers every row.
-				int num = Math.Abs(srcBitmapData.Stride) * height;
-				byte[] array = new byte[num];
-				Marshal.Copy(scan, array, 0, num);
-				Marshal.Copy(array, 0, bitmapData.Scan0, num);
+				int length = Math.Abs(srcBitmapData.Stride) * height;
+				byte[] bytes = new byte[length];
+				Marshal.Copy(scan, bytes, 0, length);
+				Marshal.Copy(bytes, 0, bitmapData.Scan0, length);
 				bitmap.UnlockBits(bitmapData);
 				result = bitmap;
 			}
@@ -752,16 +747,16 @@ namespace HXVideoPlayer
 				rotateAngle += 360 * (-rotateAngle / 360 + 1);
 			}
 			rotateAngle %= 360;
-			double d = (double)rotateAngle * 3.141592653589793 / 180.0;
-			double num = Math.Cos(d);
-			double num2 = Math.Sin(d);
+			double radians = rotateAngle * Math.PI / 180.0;
+			double cos = Math.Cos(radians);
+			double sin = Math.Sin(radians);
 			int width = srcImage.Width;
 			int height = srcImage.Height;
 			// The canvas is the bounding box of the turned picture. Example: 100x50 at 90 degrees
 			// gives a 50x100 canvas.
-			int width2 = (int)Math.Max(Math.Abs((double)width * num - (double)height * num2), Math.Abs((double)width * num + (double)height * num2));
-			int height2 = (int)Math.Max(Math.Abs((double)width * num2 - (double)height * num), Math.Abs((double)width * num2 + (double)height * num));
-			Bitmap bitmap = new Bitmap(width2, height2);
+			int newWidth = (int)Math.Max(Math.Abs(width * cos - height * sin), Math.Abs(width * cos + height * sin));
+			int newHeight = (int)Math.Max(Math.Abs(width * sin - height * cos), Math.Abs(width * sin + height * cos));
+			Bitmap bitmap = new Bitmap(newWidth, newHeight);
 			using (Graphics graphics = Graphics.FromImage(bitmap))
 			{
 				graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -769,14 +764,14 @@ namespace HXVideoPlayer
 				// The source is centred on the canvas, so the turn happens about the canvas
 				// centre. This offset can be negative, as with 100x50 at 90 degrees, where X is
 				// -25.
-				Point point = new Point((width2 - width) / 2, (height2 - height) / 2);
-				Rectangle srcRect = new Rectangle(point.X, point.Y, width, height);
-				Point point2 = new Point(srcRect.X + srcRect.Width / 2, srcRect.Y + srcRect.Height / 2);
-				graphics.TranslateTransform((float)point2.X, (float)point2.Y);
+				Point location = new Point((newWidth - width) / 2, (newHeight - height) / 2);
+				Rectangle srcRect = new Rectangle(location.X, location.Y, width, height);
+				Point center = new Point(srcRect.X + srcRect.Width / 2, srcRect.Y + srcRect.Height / 2);
+				graphics.TranslateTransform(center.X, center.Y);
 				// The turn is drawn as 360 minus the angle, so a positive rotateAngle turns the
 				// picture anticlockwise on screen.
 				graphics.RotateTransform((float)(360 - rotateAngle));
-				graphics.TranslateTransform((float)(-(float)point2.X), (float)(-(float)point2.Y));
+				graphics.TranslateTransform(-center.X, -center.Y);
 				graphics.DrawImage(srcImage, srcRect);
 				graphics.ResetTransform();
 				graphics.Save();
