@@ -17,16 +17,14 @@ namespace HXVideoPlayer
 	public static class Res
 	{
 		[DllImport("gdi32.dll")]
-		private static extern bool BitBlt(nint hdcDest, int nXDest, int nYDest, int nWidth, int nHeight, nint hdcSrc, int nXSrc, int nYSrc, int dwRop);
+		private static extern bool BitBlt(IntPtr hdcDest, int nXDest, int nYDest, int nWidth, int nHeight, IntPtr hdcSrc, int nXSrc, int nYSrc, int dwRop);
 		[DllImport("user32.dll")]
-		public static extern nint GetDesktopWindow();
+		public static extern IntPtr GetDesktopWindow();
 		[DllImport("user32.dll")]
-		public static extern nint LoadCursorFromFile(string file);
+		public static extern IntPtr LoadCursorFromFile(string file);
 		static Res()
 		{
 			Res.CurrentAssembly = Assembly.GetExecutingAssembly();
-			Res.images = null;
-			Res.ResourcesBitmaps = null;
 			Res.images = new Dictionary<string, Bitmap>();
 			Res.ResourcesBitmaps = new Dictionary<string, Bitmap>();
 		}
@@ -175,7 +173,7 @@ namespace HXVideoPlayer
 						// Example with clearAlpha 128: alpha 100 becomes fully transparent, and
 						// alpha 200 is kept (or raised to 255 with its colour kept when fillAlpha
 						// is set).
-						if ((int)pixel.A < clearAlpha)
+						if (pixel.A < clearAlpha)
 						{
 							bitmap.SetPixel(j, i, Color.Transparent);
 						}
@@ -670,10 +668,9 @@ namespace HXVideoPlayer
 				// A Bitmap built from a stream needs that stream to stay open, so the pixels are
 				// copied into an independent bitmap before the stream is closed. Any failure
 				// returns null.
-				Bitmap result2 = Res.CloneImage(bitmap);
+				result = Res.CloneImage(bitmap);
 				bitmap.Dispose();
 				memoryStream.Close();
-				result = result2;
 			}
 			catch
 			{
@@ -770,7 +767,7 @@ namespace HXVideoPlayer
 				graphics.TranslateTransform(center.X, center.Y);
 				// The turn is drawn as 360 minus the angle, so a positive rotateAngle turns the
 				// picture anticlockwise on screen.
-				graphics.RotateTransform((float)(360 - rotateAngle));
+				graphics.RotateTransform(360 - rotateAngle);
 				graphics.TranslateTransform(-center.X, -center.Y);
 				graphics.DrawImage(srcImage, srcRect);
 				graphics.ResetTransform();
@@ -882,18 +879,18 @@ namespace HXVideoPlayer
 			rect.Y = Math.Min(top, bottom);
 			rect.Width = Math.Abs(left - right);
 			rect.Height = Math.Abs(top - bottom);
-			Graphics graphics = Graphics.FromHwnd(Res.GetDesktopWindow());
-			nint hdc = graphics.GetHdc();
+			Graphics screenGraphics = Graphics.FromHwnd(Res.GetDesktopWindow());
+			IntPtr screenHdc = screenGraphics.GetHdc();
 			Bitmap bitmap = new Bitmap(rect.Width, rect.Height);
-			Graphics graphics2 = Graphics.FromImage(bitmap);
-			nint hdc2 = graphics2.GetHdc();
-			Res.BitBlt(hdc2, 0, 0, rect.Width, rect.Height, hdc, rect.X, rect.Y, 1087111200);
+			Graphics bitmapGraphics = Graphics.FromImage(bitmap);
+			IntPtr bitmapHdc = bitmapGraphics.GetHdc();
+			Res.BitBlt(bitmapHdc, 0, 0, rect.Width, rect.Height, screenHdc, rect.X, rect.Y, (int)(CopyPixelOperation.SourceCopy | CopyPixelOperation.CaptureBlt));
 			// Each GetHdc is paired with ReleaseHdc before its Graphics is disposed. The returned
 			// bitmap belongs to the caller.
-			graphics.ReleaseHdc(hdc);
-			graphics2.ReleaseHdc(hdc2);
-			graphics.Dispose();
-			graphics2.Dispose();
+			screenGraphics.ReleaseHdc(screenHdc);
+			bitmapGraphics.ReleaseHdc(bitmapHdc);
+			screenGraphics.Dispose();
+			bitmapGraphics.Dispose();
 			return bitmap;
 		}
 		private static readonly Assembly CurrentAssembly;
