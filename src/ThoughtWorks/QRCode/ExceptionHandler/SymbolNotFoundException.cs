@@ -17,14 +17,12 @@ namespace ThoughtWorks.QRCode.ExceptionHandler
 			[ComVisible(true)]
 			get
 			{
-				string message = this.message;
-				return message;
+				return this.message;
 			}
 		}
 
 		public SymbolNotFoundException(string message)
 		{
-			this.message = null;
 			this.message = message;
 		}
 		internal string message;
