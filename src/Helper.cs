@@ -44,9 +44,9 @@ namespace HXVideoPlayer
             for (int i = 0; i <= accuracy; i++)
             {
                 //x坐标                   
-                float pointX = (float)(radius[0] * i * accuracyPerValue);
+                float pointX = radius[0] * i * accuracyPerValue;
                 //勾股定理得到y坐标
-                float pointY = (float)(radius[0] - GetPointY(radius[0], radius[0] - radius[0] * i * accuracyPerValue));
+                float pointY = radius[0] - GetPointY(radius[0], radius[0] - radius[0] * i * accuracyPerValue);
                 pointfs.Add(new PointF(pointX, pointY));
             }
             //右上角
@@ -54,22 +54,22 @@ namespace HXVideoPlayer
             {
                 // Corners are added clockwise (top-left, top-right, then bottom-right and
                 // bottom-left with i counting down), so the polygon outline does not cross itself.
-                float pointX = width - radius[1] + (float)(radius[1] * i * accuracyPerValue);
-                float pointY = (float)(radius[1] - GetPointY(radius[1], radius[1] * i * accuracyPerValue));
+                float pointX = width - radius[1] + radius[1] * i * accuracyPerValue;
+                float pointY = radius[1] - GetPointY(radius[1], radius[1] * i * accuracyPerValue);
                 pointfs.Add(new PointF(pointX, pointY));
             }
             //右下角
             for (int i = accuracy; i >= 0; i--)
             {
-                float pointX = width - radius[2] + (float)(radius[2] * i * accuracyPerValue);
-                float pointY = (float)(height - radius[2] + GetPointY(radius[2], radius[2] * i * accuracyPerValue));
+                float pointX = width - radius[2] + radius[2] * i * accuracyPerValue;
+                float pointY = height - radius[2] + GetPointY(radius[2], radius[2] * i * accuracyPerValue);
                 pointfs.Add(new PointF(pointX, pointY));
             }
             //左下角
             for (int i = accuracy; i >= 0; i--)
             {
-                float pointX = (float)(radius[3] * i * accuracyPerValue);
-                float pointY = (float)(height - radius[3] + GetPointY(radius[3], radius[3] - radius[3] * i * accuracyPerValue));
+                float pointX = radius[3] * i * accuracyPerValue;
+                float pointY = height - radius[3] + GetPointY(radius[3], radius[3] - radius[3] * i * accuracyPerValue);
                 pointfs.Add(new PointF(pointX, pointY));
             }
             //获得区域，然后赋控件以Region
