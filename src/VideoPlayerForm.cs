@@ -1159,7 +1159,7 @@ namespace HXVideoPlayer
                 // example, "12||~*~||<url>" splits into "12" and the URL. A message with fewer
                 // than two parts is ignored, and anything after a second separator is cut off.
                 // Errors are logged rather than thrown back into message dispatch.
-                case 0x004A:
+                case (int)Win32.MSG.WM_COPYDATA:
                     try
                     {
                         COPYDATASTRUCT copy = (COPYDATASTRUCT)m.GetLParam(new COPYDATASTRUCT().GetType());
