@@ -12,7 +12,7 @@ namespace HXVideoPlayer.Tests
     public class BrowserAndClipboardTests
     {
         [Fact]
-        public void J7_OpenInBrowser_StartsRegisteredBrowserWithQuotedUrl_BadCommandIsLogged()
+        public void OpenInBrowser_StartsRegisteredBrowserWithQuotedUrl_BadCommandIsLogged()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(dir);
@@ -53,7 +53,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J8_CopyLink_PutsUrlOnClipboardAndSaysSo()
+        public void CopyLink_PutsUrlOnClipboardAndSaysSo()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {

@@ -10,7 +10,7 @@ namespace HXVideoPlayer.Tests
     public class ControlTests
     {
         [Fact]
-        public void J10_TitleButtons_SwapImagesAndShowTooltips()
+        public void TitleButtons_SwapImagesAndShowTooltips()
         {
             var buttons = new (Control button, Bitmap normal, Bitmap hover, Bitmap down, string tip)[]
             {
@@ -38,7 +38,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J10_Links_UnderlineOnHoverAndShowTooltip()
+        public void Links_UnderlineOnHoverAndShowTooltip()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {

@@ -9,7 +9,7 @@ namespace HXVideoPlayer.Tests
     public class LoggerTests
     {
         [Fact]
-        public void J11_LogLevel_FiltersEntries_FileIsGB2312()
+        public void LogLevel_FiltersEntries_FileIsGB2312()
         {
             try
             {

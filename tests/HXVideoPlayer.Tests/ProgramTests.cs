@@ -14,7 +14,7 @@ namespace HXVideoPlayer.Tests
         [InlineData(new string[0], "请不要直接运行本程序！")]
         [InlineData(new[] { "/play" }, "无效或未知的程序调用！")]
         [InlineData(new[] { "/open", Url }, "无效或未知的程序调用！")]
-        public void J3_WrongCall_ShowsErrorMessageAndOpensNoWindow(string[] args, string message)
+        public void WrongCall_ShowsErrorMessageAndOpensNoWindow(string[] args, string message)
         {
             MethodInfo main = typeof(VideoPlayerForm).Assembly.GetType("HXVideoPlayer.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
             Thread thread = new Thread(() => main.Invoke(null, new object[] { args }));

@@ -18,7 +18,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_BitmapResource_ShortAndFullNames_Cache()
+        public void BitmapResource_ShortAndFullNames_Cache()
         {
             Bitmap cached = Res.GetBitmapResource(Background, true);
             Assert.True(cached.Width >= 396 && cached.Height >= 35);
@@ -29,7 +29,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_BitmapLibrary_AddReplaceGetRemoveClear()
+        public void BitmapLibrary_AddReplaceGetRemoveClear()
         {
             Bitmap first = new Bitmap(1, 1), second = new Bitmap(1, 1);
             Res.AddResourcesLibraryBitmap("key", first);
@@ -44,7 +44,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_TranslucentAndInverseImages()
+        public void TranslucentAndInverseImages()
         {
             Bitmap source = OnePixel(0, 0, Color.FromArgb(200, 10, 20, 30));
             Assert.Null(Res.GetTranslucentImage(source, 1.5f));
@@ -60,7 +60,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_RotateBitmap_CanvasIsBoundingBox()
+        public void RotateBitmap_CanvasIsBoundingBox()
         {
             Bitmap source = new Bitmap(100, 50);
             Assert.Equal(new Size(50, 100), Res.RotateBitmap(source, 90).Size);
@@ -69,7 +69,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_ClearTranslucentPixels_ClampsAlpha()
+        public void ClearTranslucentPixels_ClampsAlpha()
         {
             Bitmap bitmap = OnePixel(0, 0, Color.FromArgb(254, 1, 2, 3));
             bitmap.SetPixel(1, 0, Color.FromArgb(200, 1, 2, 3));
@@ -87,7 +87,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_OpaquePoints_HitTest_Path_Recolour()
+        public void OpaquePoints_HitTest_Path_Recolour()
         {
             Bitmap bitmap = OnePixel(7, 3, Color.FromArgb(255, 1, 2, 3));
             Assert.Equal(new[] { new Point(7, 3) }, Res.GetBitmapOpaquePoints(bitmap));
@@ -103,7 +103,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_AlphaChecks_AndCopyBitmapData()
+        public void AlphaChecks_AndCopyBitmapData()
         {
             Bitmap source = OnePixel(2, 2, Color.FromArgb(255, 9, 8, 7));
             Bitmap empty = new Bitmap(10, 10, PixelFormat.Format32bppArgb);
@@ -122,7 +122,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_CloneAndReadImage_AreIndependentCopies()
+        public void CloneAndReadImage_AreIndependentCopies()
         {
             Bitmap source = OnePixel(1, 1, Color.Blue);
             Bitmap clone = Res.CloneImage(source);
@@ -138,13 +138,13 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J13_InstalledFontNames_LeaveOutLatinNames()
+        public void InstalledFontNames_LeaveOutLatinNames()
         {
             Assert.DoesNotContain(Res.GetInstalledFontNameCollection(), name => char.IsLetter(name[0]) && name[0] < 128);
         }
 
         [Fact]
-        public void J13_ScreenCapture_AndReversibleFrame()
+        public void ScreenCapture_AndReversibleFrame()
         {
             using (Form form = new Form { BackColor = Color.Red, FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(100, 100, 200, 200) })
             {

@@ -32,7 +32,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J1_StartWithNumberAndUrl_SetsTitleNumberAndBuildsQRCode()
+        public void StartWithNumberAndUrl_SetsTitleNumberAndBuildsQRCode()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {
@@ -47,7 +47,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J2_StartWithUrlOnly_LeavesNumberEmpty()
+        public void StartWithUrlOnly_LeavesNumberEmpty()
         {
             using (VideoPlayerForm form = new VideoPlayerForm(string.Empty, Url))
             {
@@ -57,7 +57,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J4_CopyDataFromSecondStart_UpdatesNumberUrlAndQRCode()
+        public void CopyDataFromSecondStart_UpdatesNumberUrlAndQRCode()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {
@@ -99,7 +99,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J5_TitleButtons_CloseMaximizeRestorePinAndUnpin()
+        public void TitleButtons_CloseMaximizeRestorePinAndUnpin()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {
@@ -151,7 +151,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J6_PressOnTitleAndEdges_StartsSystemMoveOrSizeWithoutError()
+        public void PressOnTitleAndEdges_StartsSystemMoveOrSizeWithoutError()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {
@@ -172,7 +172,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J6_GetMinMaxInfo_FollowsTopMostAndMinimumSize()
+        public void GetMinMaxInfo_FollowsTopMostAndMinimumSize()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {
@@ -202,7 +202,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J9_HoveringQRIcon_ShowsAndHidesQRCode()
+        public void HoveringQRIcon_ShowsAndHidesQRCode()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {
@@ -220,7 +220,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J12_Start_WritesIEEmulationSettings()
+        public void Start_WritesIEEmulationSettings()
         {
             string appName = System.IO.Path.GetFileName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName);
             string key = @"HKEY_CURRENT_USER\Software\Microsoft\Internet Explorer\Main\FeatureControl\";
@@ -233,7 +233,7 @@ namespace HXVideoPlayer.Tests
         }
 
         [Fact]
-        public void J14_RoundRegion_IsRebuiltAfterResize()
+        public void RoundRegion_IsRebuiltAfterResize()
         {
             using (VideoPlayerForm form = new VideoPlayerForm("12", Url))
             {
